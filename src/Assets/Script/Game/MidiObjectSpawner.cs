@@ -1,0 +1,43 @@
+using UnityEngine;
+using ForieroEngine.MIDIUnified;
+
+//Event for External use
+public delegate void ShortMessageEventHandler (int Command, int Data1, int Data2);
+
+/*
+ * Receives Midi Short Messages and instantiates a Gameobject in the Scene according to each Midi message
+ */
+public class MidiObjectSpawner : MonoBehaviour 
+{
+
+    //Gameobjcet to Instantiate or Prefab
+    public GameObject midiNoteObject;
+
+//BEGIN Unity Message
+    void Start()
+    {
+        //Self Register at MidiOut Event
+        MidiOut.ShortMessageEvent += ShortMessage;
+    }
+    void Update()
+    {
+    }
+
+    void OnDestroy()
+    {
+        //Unregister
+        MidiOut.ShortMessageEvent -= ShortMessage;
+    }
+//END Unity Messages Region
+
+//BEGIN Local Methods Region
+    void ShortMessage (int Command, int Data1, int Data2)
+    {
+        var b = (GameObject)Instantiate(midiNoteObject, transform);
+
+        b.transform.position = new Vector3(Data1 *0.01f- 1, transform.position.y - 5, 0);
+
+        Rigidbody2D body = b.GetComponent<Rigidbody2D>();
+        body.AddForce(transform.up * 50);
+    }
+}
