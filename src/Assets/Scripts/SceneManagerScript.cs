@@ -664,6 +664,7 @@ public class SceneManagerScript : MonoBehaviour {
 	}
 
 	void activateSuperNoteEffect(int index){
+		superNoteEffects [index].SetActive (true);
 	}
 
 	void correctSizeOfNotes(){

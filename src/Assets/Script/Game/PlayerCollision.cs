@@ -227,6 +227,7 @@ public class PlayerCollision : MonoBehaviour
                 midiSeqKaraokeScript.audioVocals.volume = 1f;
                 if(!sceneM.twoPlayerGameActive) { midiSeqKaraokeScript.audioSolo.volume = 0f; }
                 sceneM.noteCounter += 1;
+                sceneM.currentCombo += 1;
                 sceneM.currentScore += 1;
                 sceneM.currentGroove += 1;
                 sceneM.AddScore();
@@ -236,6 +237,7 @@ public class PlayerCollision : MonoBehaviour
                 midiSeqKaraokeScript.audioSolo.volume = 1f;
                 if (!sceneM.twoPlayerGameActive) { midiSeqKaraokeScript.audioVocals.volume = 0f; }
                 sceneM.soloNoteCounter += 2;
+                sceneM.currentCombo += 1;
                 sceneM.currentScore += 2;
                 sceneM.currentGroove-=1;
                 sceneM.AddScore();
@@ -250,6 +252,7 @@ public class PlayerCollision : MonoBehaviour
                     midiSeqKaraokeScript.audioVocals.volume = 1f;
                 }
                 sceneM.noteCounter += 1;
+                sceneM.currentCombo += 1;
                 sceneM.currentScore += 1;
                 sceneM.currentGroove += 1;
                 sceneM.AddScore();
