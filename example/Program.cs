@@ -23,11 +23,9 @@ public static class Program
         string line;
         while ((line = input.ReadLine()) != null)
         {
-            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || words[0].StartsWith("#")) continue;
             try
             {
-                Command(words);
+                Command(line);
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
@@ -38,8 +36,10 @@ public static class Program
 
     static float Number(string word) { return float.Parse(word, invariant); }
 
-    static void Command(string[] words)
+    public static void Command(string line)
     {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
         switch (words[0])
         {
             case "load":

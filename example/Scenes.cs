@@ -9,10 +9,11 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public static string songFile = Path.Combine(AppContext.BaseDirectory, "song.mid");
+    public static string songFile;
 
     public static void Register()
     {
+        songFile = Path.Combine(AppContext.BaseDirectory, "song.mid");
         GameManagerScript names = new GameObject("names").AddComponent<GameManagerScript>();
         Host.Reset();
         Host.RegisterScene("StartMenuV2", BuildMenu);
@@ -77,7 +78,7 @@ public static class Scenes
 
     static Camera MainCamera()
     {
-        GameObject cameraObject = Obj("Main Camera", null, 0, 0, "MainCamera");
+        GameObject cameraObject = Obj("MainCamera", null, 0, 0, "MainCamera");
         cameraObject.transform.localPosition = new Vector3(0, 0, -10);
         return cameraObject.AddComponent<Camera>();
     }

@@ -203,7 +203,7 @@ public class MenuManagerScript : MonoBehaviour {
                         gameManagerScript.selectedScene = gameManagerScript.scene3Name;
                         selectedPlanetNr = 2;
                         selectPlanet(volcanoPlanet);
-                    } else if (hit.collider.gameObject == unknownPlanet && selectedPlanet != unknownPlanet && (crownsUnlocked >= 9 || dimension == 1)) {
+                    } else if (hit.collider.gameObject == unknownPlanet && selectedPlanet != unknownPlanet && (crownsUnlocked >= 9 || dimension == 1) && Input.GetTouch(i).phase == TouchPhase.Began) {
                         changeDimension();
                     } else if (hit.collider.gameObject == junglePlanet && unlockJunglePlanet == false) {
                         IAPCanvas.SetActive(true);
