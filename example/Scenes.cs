@@ -126,6 +126,8 @@ public static class Scenes
         GameObject gameManagerPref = GameManagerPrefab();
         Camera camera = MainCamera();
         camera.gameObject.AddComponent<CameraShake>();
+        GameObject sceneManager = Obj("SceneManager", null, 0, 0, "SceneManager");
+        SceneManagerScript sm = sceneManager.AddComponent<SceneManagerScript>();
 
         GameObject sequencer = Obj("MIDIUnifiedKaraoke", null, 0, -5, "MIDIUnifiedKaraoke");
         MidiSeqKaraokeScript seq = sequencer.AddComponent<MidiSeqKaraokeScript>();
@@ -192,8 +194,6 @@ public static class Scenes
         Obj("Hat", player, 0, 0.6f, "Hat").AddComponent<Animator>();
         Obj("GrooveParticle", grooveMeter, 0, 0, "GrooveParticle").AddComponent<ParticleSystem>();
 
-        GameObject sceneManager = Obj("SceneManager", null, 0, 0, "SceneManager");
-        SceneManagerScript sm = sceneManager.AddComponent<SceneManagerScript>();
         Audio(sceneManager, null);
         sm.characters = new[] { Prefab(character) };
         sm.grooveNeedle = needle;
@@ -273,7 +273,7 @@ public static class Scenes
         Animator canvasAnimator = canvas.AddComponent<Animator>();
         canvasAnimator.enabled = false;
         Host.SetClip(canvasAnimator, new Vector3(0, -20, 0), Vector3.zero, 1f, "playEndingAudio");
-        canvas.AddComponent<playAudioSourceScript>().endingMusicAudioSource = Audio(canvas, Sound("EndingMusic"));
+        canvas.AddComponent<playAudioSourceScript>().endingMusicAudioSource = Audio(canvas, Host.Clip("EndingMusic", 10f));
         foreach (string name in new[] { "NotesText", "SoloNotesText", "NotesMissText", "SuperNotesText", "BadNotesText", "ShieldsText" }) Label(name, canvas);
         Label("EndScore", canvas, "", "EndScore");
         quitButton("MenuButton", canvas, gameManagerPref);
