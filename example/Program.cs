@@ -27,7 +27,7 @@ public static class Program
             {
                 Command(line);
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is TargetInvocationException)
             {
                 Console.WriteLine("? " + line + ": " + e.Message);
             }
