@@ -14,7 +14,7 @@ public static class Scenes
     public static void Register()
     {
         songFile = Path.Combine(AppContext.BaseDirectory, "song.mid");
-        GameManagerScript names = new GameObject("names").AddComponent<GameManagerScript>();
+        GameManagerScript names = new GameManagerScript();
         Host.Reset();
         Host.RegisterScene("StartMenuV2", BuildMenu);
         Host.RegisterScene("WorldMenu", BuildWorldMenu);
