@@ -253,7 +253,7 @@ public static class Scenes
             manager.badMidiNoteObjects = new[] { -0.5f, 0.5f }.Select(x => PlacedNote(seq.badNotePrefab, "BadNote", x, -4f)).ToArray();
             manager.shieldedNotes = new[] { -1f, 1f }.Select(x => PlacedNote(seq.notePrefab, "ShieldedNote", x, -4f)).ToArray();
             foreach (GameObject note in manager.shieldedNotes) note.GetComponent<midiNoteObject>().shield.SetActive(true);
-            quitButton("SkipButton", null, gameManagerPref);
+            QuitButton("SkipButton", null, gameManagerPref);
             return;
         }
 
@@ -276,8 +276,8 @@ public static class Scenes
         canvas.AddComponent<playAudioSourceScript>().endingMusicAudioSource = Audio(canvas, Host.Clip("EndingMusic", 10f));
         foreach (string name in new[] { "NotesText", "SoloNotesText", "NotesMissText", "SuperNotesText", "BadNotesText", "ShieldsText" }) Label(name, canvas);
         Label("EndScore", canvas, "", "EndScore");
-        quitButton("MenuButton", canvas, gameManagerPref);
-        quitButton("RedoButton", canvas, gameManagerPref);
+        QuitButton("MenuButton", canvas, gameManagerPref);
+        QuitButton("RedoButton", canvas, gameManagerPref);
 
         Obj("PowerUpButton").AddComponent<powerUpButton>();
         GameObject spawner = Obj("MidiObjectSpawner", null, 0, 0);
@@ -293,16 +293,16 @@ public static class Scenes
         return note;
     }
 
-    static void quitButton(string name, GameObject parent, GameObject gameManagerPref)
+    static void QuitButton(string name, GameObject parent, GameObject gameManagerPref)
     {
         Obj(name, parent).AddComponent<quitGameScript>().gameManagerPref = gameManagerPref;
     }
 
-    static GameObject UIButton(string name, GameObject parent, Sprite sprite = null)
+    static GameObject UIButton(string name, GameObject parent)
     {
         GameObject button = Obj(name, parent);
         button.AddComponent<RectTransform>();
-        button.AddComponent<Image>().sprite = sprite;
+        button.AddComponent<Image>();
         return button;
     }
 
