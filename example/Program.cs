@@ -155,7 +155,9 @@ public static class Program
         GameObject go = Named(objectName);
         if (go == null) return;
         Vector3 position = go.transform.position;
-        Console.WriteLine(go.name + (go.activeInHierarchy ? " (active)" : " (inactive)") + " tag " + go.tag + " at " + position);
+        Console.WriteLine(go.name + (go.activeInHierarchy ? " (active)" : " (inactive)") + " tag " + go.tag + " at " + position + " rotation " + go.transform.eulerAngles + " scale " + go.transform.localScale);
+        RectTransform rect = go.GetComponent<RectTransform>();
+        if (rect != null) Console.WriteLine("  size " + rect.sizeDelta);
         Camera camera = Camera.main;
         if (camera != null)
         {

@@ -375,9 +375,9 @@ public static class Scenes
         menu.IAPCanvas = Inactive(Obj("IAPCanvas"));
         menu.IAPJungle = Inactive(Obj("IAPJungle", menu.IAPCanvas));
         menu.IAPVolcano = Inactive(Obj("IAPVolcano", menu.IAPCanvas));
-        menu.IAPJungleButtons = Inactive(Obj("IAPJungleButtons", menu.IAPCanvas));
-        menu.IAPVolcanoButtons = Inactive(Obj("IAPVolcanoButtons", menu.IAPCanvas));
         menu.parentalGateCanvas = Inactive(Obj("ParentalGateCanvas"));
+        menu.IAPJungleButtons = Inactive(Obj("IAPJungleButtons", menu.parentalGateCanvas));
+        menu.IAPVolcanoButtons = Inactive(Obj("IAPVolcanoButtons", menu.parentalGateCanvas));
         ParentalGateScript gate = menu.parentalGateCanvas.AddComponent<ParentalGateScript>();
         GameObject[] buttons = Enumerable.Range(1, 4).Select(i =>
         {

@@ -72,11 +72,11 @@ public class MenuTests
         GameObject purchaseButtons = GameObject.Find("MenuManager").GetComponent<MenuManagerScript>().IAPVolcanoButtons;
 
         Do("touch 540 500 1", "press ParentalGateCanvas buttonReleased " + right.name);
-        Assert.False(purchaseButtons.activeSelf);
+        Assert.False(purchaseButtons.activeInHierarchy);
         Do("touch 540 500 3", "press ParentalGateCanvas buttonReleased " + wrong.name);
-        Assert.False(purchaseButtons.activeSelf);
+        Assert.False(purchaseButtons.activeInHierarchy);
         Do("touch 540 500 3", "press ParentalGateCanvas buttonReleased " + right.name);
-        Assert.True(purchaseButtons.activeSelf);
+        Assert.True(purchaseButtons.activeInHierarchy);
 
         Do("press MenuManager dismissIAP");
         Assert.False(purchaseButtons.activeSelf);

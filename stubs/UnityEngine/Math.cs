@@ -107,17 +107,19 @@ namespace UnityEngine
         {
             get
             {
-                double m12 = 2 * (y * z - w * x);
+                double n = Math.Sqrt(x * x + y * y + z * z + w * w);
+                double qx = x / n, qy = y / n, qz = z / n, qw = w / n;
+                double m12 = 2 * (qy * qz - qw * qx);
                 double ex = Math.Asin(Math.Clamp(-m12, -1.0, 1.0));
                 double ey, ez;
                 if (Math.Abs(m12) < 0.99999)
                 {
-                    ey = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-                    ez = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
+                    ey = Math.Atan2(2 * (qx * qz + qw * qy), 1 - 2 * (qx * qx + qy * qy));
+                    ez = Math.Atan2(2 * (qx * qy + qw * qz), 1 - 2 * (qx * qx + qz * qz));
                 }
                 else
                 {
-                    ey = Math.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
+                    ey = Math.Atan2(-2 * (qx * qz - qw * qy), 1 - 2 * (qy * qy + qz * qz));
                     ez = 0;
                 }
                 return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
@@ -128,7 +130,7 @@ namespace UnityEngine
         static float Degrees(double radians)
         {
             float d = (float)(radians * 180.0 / Math.PI) % 360f;
-            if (d < 0) d += 360f;
+            if (d <= 0) d += 360f;
             return d >= 359.9999f ? 0f : d;
         }
 
