@@ -107,19 +107,17 @@ namespace UnityEngine
         {
             get
             {
-                double n = Math.Sqrt(x * x + y * y + z * z + w * w);
-                double qx = x / n, qy = y / n, qz = z / n, qw = w / n;
-                double m12 = 2 * (qy * qz - qw * qx);
+                double m12 = 2 * (y * z - w * x);
                 double ex = Math.Asin(Math.Clamp(-m12, -1.0, 1.0));
                 double ey, ez;
                 if (Math.Abs(m12) < 0.99999)
                 {
-                    ey = Math.Atan2(2 * (qx * qz + qw * qy), 1 - 2 * (qx * qx + qy * qy));
-                    ez = Math.Atan2(2 * (qx * qy + qw * qz), 1 - 2 * (qx * qx + qz * qz));
+                    ey = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
+                    ez = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
                 }
                 else
                 {
-                    ey = Math.Atan2(-2 * (qx * qz - qw * qy), 1 - 2 * (qy * qy + qz * qz));
+                    ey = Math.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
                     ez = 0;
                 }
                 return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
@@ -146,7 +144,11 @@ namespace UnityEngine
                 wa = Math.Sin((1 - t) * theta) / Math.Sin(theta);
                 wb = Math.Sin(t * theta) / Math.Sin(theta);
             }
-            Quaternion q = new Quaternion((float)(wa * a.x + wb * b.x), (float)(wa * a.y + wb * b.y), (float)(wa * a.z + wb * b.z), (float)(wa * a.w + wb * b.w));
+            return Normalize(new Quaternion((float)(wa * a.x + wb * b.x), (float)(wa * a.y + wb * b.y), (float)(wa * a.z + wb * b.z), (float)(wa * a.w + wb * b.w)));
+        }
+
+        internal static Quaternion Normalize(Quaternion q)
+        {
             float n = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
             return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
         }

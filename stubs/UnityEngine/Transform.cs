@@ -48,15 +48,15 @@ namespace UnityEngine
 
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
-        public void Rotate(Vector3 eulers) { rotation = rotation * Quaternion.Euler(eulers); }
+        public void Rotate(Vector3 eulers) { rotation = Quaternion.Normalize(rotation * Quaternion.Euler(eulers)); }
 
-        public void Rotate(Vector3 axis, float angle) { rotation = rotation * Quaternion.AngleAxis(angle, axis); }
+        public void Rotate(Vector3 axis, float angle) { rotation = Quaternion.Normalize(rotation * Quaternion.AngleAxis(angle, axis)); }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
             Quaternion turn = Quaternion.AngleAxis(angle, axis);
             position = point + turn * (position - point);
-            rotation = turn * rotation;
+            rotation = Quaternion.Normalize(turn * rotation);
         }
     }
 
