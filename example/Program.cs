@@ -142,6 +142,7 @@ public static class Program
                 Type type = parameters[0].ParameterType;
                 if (argument == null) throw new ArgumentException(method + " takes a " + type.Name);
                 values[0] = type == typeof(GameObject) ? Named(argument) : type == typeof(string) ? argument : Convert.ChangeType(argument, type, invariant);
+                if (values[0] == null) return;
             }
             info.Invoke(script, values);
             Host.Step();

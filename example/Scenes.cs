@@ -178,6 +178,7 @@ public static class Scenes
         character.AddComponent<Animator>();
 
         LineRenderer line = trail.AddComponent<LineRenderer>();
+        line.positionCount = 4;
         for (int i = 0; i < 4; i++) line.SetPosition(i, new Vector3(0, -2.5f - i * 0.5f, 0));
         MoveTrail moveTrail = trail.AddComponent<MoveTrail>();
         moveTrail.character = player;

@@ -12,7 +12,7 @@ public class GameTests
     [Fact]
     public void NotesSpawnFromTheMidiFileAndTheFirstToReachTheTopStartsTheMusic()
     {
-        SceneManagerScript scene = World(Song((1f, 1, 60), (2f, 1, 72)));
+        SceneManagerScript scene = World(Song((1f, 1, 60), (2f, 1, 72), (4f, 1, 60)));
         MidiSeqKaraokeScript sequencer = Sequencer();
         Do("run 0.9");
         Assert.Empty(Named("Note(Clone)"));
@@ -24,7 +24,10 @@ public class GameTests
         Do("run 0.5");
         Assert.True(sequencer.audioMusic.isPlaying);
         Assert.Equal(1, scene.missNoteCounter);
-        Do("run 1");
+        sequencer.audioMusic.time = sequencer.audioVocals2.time = 0f;
+        Do("run 0.2");
+        Assert.Equal(sequencer.time - sequencer.midiOffsetToMusic, sequencer.audioVocals2.time, 0.05);
+        Do("run 0.8");
         Assert.Equal(sequencer.time - sequencer.midiOffsetToMusic, sequencer.audioMusic.time, 0.05);
         Assert.True(sequencer.midiFinished);
     }
@@ -141,7 +144,7 @@ public class GameTests
         Assert.True(GameObject.Find("EffectSlowDown").activeSelf);
         Do("run 1");
         Assert.Equal(new Vector3(size.x * 1.5f, size.y * 1.5f, size.z), player.transform.localScale);
-        Assert.Equal(110 / Sequencer().musicClip.length * 0.85f, Get<Animator>("MovementLayer").speed, 0.001);
+        Assert.Equal((110 - 5) / Sequencer().musicClip.length * 0.85f, Get<Animator>("MovementLayer").speed, 0.001);
         Do("run 8");
         Assert.Equal(1f, scene.pitchValue);
         Assert.Equal(size, player.transform.localScale);
@@ -250,15 +253,17 @@ public class GameTests
     }
 
     [Fact]
-    public void EveryMidiShortMessageBecomesARisingObject()
+    public void EveryMidiNoteOnBecomesARisingObject()
     {
         World(Song((1f, 1, 66)));
         Do("run 2");
         GameObject[] balls = Named("MidiBall(Clone)");
-        Assert.Equal(2, balls.Length);
+        Assert.Single(balls);
         Assert.Equal(0.66f - 1, balls[0].transform.position.x, 3);
         MidiOut.NoteOn(70, 90, 3);
-        GameObject ball = Named("MidiBall(Clone)")[2];
+        MidiOut.NoteOff(70, 3);
+        GameObject ball = Named("MidiBall(Clone)").Last();
+        Assert.Equal(2, Named("MidiBall(Clone)").Length);
         float y = ball.transform.position.y;
         Do("run 1");
         Assert.True(ball.transform.position.y > y);

@@ -138,6 +138,8 @@ public class MenuTests
         Do("press WorldTriangle nextWorld", "run 2");
         Assert.Equal(gameManager.scene2Name, gameManager.selectedScene);
         Assert.Equal(120, GameObject.Find("WorldTriangle").transform.eulerAngles.y, 0);
+        Do("press WorldTriangle nextWorld", "run 2", "press WorldTriangle nextWorld", "run 2", "press WorldTriangle nextWorld", "run 2");
+        Assert.Equal(gameManager.scene2Name, gameManager.selectedScene);
 
         Do("press WorldTriangle selectSong 4", "press WorldTriangle selectMelody 2", "press WorldTriangle selectInstrument 3");
         Assert.Equal(4, gameManager.songSelection);

@@ -110,12 +110,21 @@ namespace UnityEngine
         public Color startColor = Color.white;
         public Color endColor = Color.white;
         public Material sharedMaterial;
-        internal List<Vector3> positions = new List<Vector3>();
+        internal List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.zero };
+
+        public int positionCount
+        {
+            get { return positions.Count; }
+            set
+            {
+                while (positions.Count < value) positions.Add(Vector3.zero);
+                positions.RemoveRange(value, positions.Count - value);
+            }
+        }
 
         public void SetPosition(int index, Vector3 position)
         {
-            while (positions.Count <= index) positions.Add(Vector3.zero);
-            positions[index] = position;
+            if (index < positions.Count) positions[index] = position;
         }
 
         public Vector3 GetPosition(int index) { return index < positions.Count ? positions[index] : Vector3.zero; }

@@ -191,6 +191,12 @@ namespace UnityEngine
         public static float Max(float a, float b) { return Math.Max(a, b); }
 
         public static float Clamp01(float f) { return Math.Clamp(f, 0f, 1f); }
+
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = ((target - current) % 360f + 360f) % 360f;
+            return delta > 180f ? delta - 360f : delta;
+        }
     }
 
     public static class Random

@@ -99,6 +99,7 @@ public class OnBoardingManagerScript : MonoBehaviour
                     playGoodJobAnimation();
 
                     moveShieldedNotes();
+                    break;
                 } else
                 {
                     if (noteObject.transform.position.y > 5)
@@ -109,6 +110,7 @@ public class OnBoardingManagerScript : MonoBehaviour
                         playGoodJobAnimation();
 
                         moveShieldedNotes();
+                        break;
                     }
                 }
             }

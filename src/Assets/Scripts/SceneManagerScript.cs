@@ -237,7 +237,7 @@ public class SceneManagerScript : MonoBehaviour {
 		playerScript.minScreenX = boundariesX[0];
 		playerScript.maxScreenX = boundariesX[1];
 		player.transform.localScale = new Vector3(boundariesX[1] * playerSize, boundariesX[1] * playerSize, boundariesX[1] * playerSize);
-		playerScript.playerHalfXSize = base.transform.localScale.x / 2;
+		playerScript.playerHalfXSize = player.transform.localScale.x / 2;
 		GameObject topCollider = GameObject.FindWithTag("TopCollider");
 		ColliderPlaysNotes colliderScript = topCollider.GetComponent<ColliderPlaysNotes>();
 		colliderScript.setColliderPositionAndSize ();
@@ -408,6 +408,7 @@ public class SceneManagerScript : MonoBehaviour {
 			}
 		} else {
 			currentCombo = 0;
+			resetTriggers ();
 			if (currentGroove > 0) {
 				if (badNoteHit) {
 					currentGroove = currentGroove - 50;
@@ -571,7 +572,7 @@ public class SceneManagerScript : MonoBehaviour {
 		activateSuperNoteEffect(2);
 		changePitch (0.85f);
 		noteMoveSpeed = startNoteMoveSpeed * 0.85f;
-		movementLayerAnimator.speed =  movementLayerLength / midiSeqKaraokeScript.musicClip.length * 0.85f;
+		movementLayerAnimator.speed =  (movementLayerLength-5) / midiSeqKaraokeScript.musicClip.length * 0.85f;
 		StartCoroutine (speedPowerUpFinished (8.0f));
 	}
 	public void powerUpSpeedUp(){
@@ -584,7 +585,7 @@ public class SceneManagerScript : MonoBehaviour {
 		activateSuperNoteEffect(3);
 		changePitch (1.15f);
 		noteMoveSpeed = startNoteMoveSpeed * 1.15f;
-		movementLayerAnimator.speed =  movementLayerLength / midiSeqKaraokeScript.musicClip.length * 1.15f;
+		movementLayerAnimator.speed =  (movementLayerLength-5) / midiSeqKaraokeScript.musicClip.length * 1.15f;
 		StartCoroutine (speedPowerUpFinished (8.0f));
 	}
 	public void powerUpBiggerNotes(){
@@ -682,7 +683,7 @@ public class SceneManagerScript : MonoBehaviour {
 		yield return new WaitForSeconds (time);
 		changePitch (1f);
 		noteMoveSpeed = startNoteMoveSpeed;
-		movementLayerAnimator.speed = movementLayerLength / midiSeqKaraokeScript.musicClip.length;
+		movementLayerAnimator.speed = (movementLayerLength-5) / midiSeqKaraokeScript.musicClip.length;
 	}
 
 	IEnumerator noteSizePowerUpFinished(float time){

@@ -25,7 +25,7 @@ public class quitGameScript : MonoBehaviour
         }
 
         GameManagerScript GM = gameManager.GetComponent<GameManagerScript>();
-        GM.selectedScene = "StartMenuV2";
+        GM.selectedScene = sceneName;
         GM.goToSelectedScene();
 
     }

@@ -5,7 +5,7 @@ using ForieroEngine.MIDIUnified;
 public delegate void ShortMessageEventHandler (int Command, int Data1, int Data2);
 
 /*
- * Receives Midi Short Messages and instantiates a Gameobject in the Scene according to each Midi message
+ * Receives Midi Short Messages and instantiates a Gameobject in the Scene according to each Midi note-on message
  */
 public class MidiObjectSpawner : MonoBehaviour 
 {
@@ -33,6 +33,10 @@ public class MidiObjectSpawner : MonoBehaviour
 //BEGIN Local Methods Region
     void ShortMessage (int Command, int Data1, int Data2)
     {
+        if ((Command & 0xF0) != 0x90 || Data2 == 0)
+        {
+            return;
+        }
         var b = (GameObject)Instantiate(midiNoteObject, transform);
 
         b.transform.position = new Vector3(Data1 *0.01f- 1, transform.position.y - 5, 0);

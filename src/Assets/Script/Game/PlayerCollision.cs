@@ -27,6 +27,7 @@ public class PlayerCollision : MonoBehaviour
     private bool normPlayer;
     private Vector3 playerScale = new Vector3(0, 0, 0);
     private Vector3 lastPlayerScale = new Vector3(0, 0, 0);
+    private Vector3 lastPlayerPosition = new Vector3(0, 0, 0);
     private Vector3 originalPosition = new Vector3(0, 0, 0);
     public GameObject bubbleObject;
     private int updateCounter;
@@ -74,7 +75,7 @@ public class PlayerCollision : MonoBehaviour
         }
 
 
-        if(updateCounter < 10)
+        if(updateCounter >= 10)
         {
             updateSongTime(0);
             updateCounter = 0;
@@ -313,12 +314,14 @@ public class PlayerCollision : MonoBehaviour
             {
                 midiSeqKaraokeScript.audioMusic.time = midiSeqKaraokeScript.time - midiOffsetToMusic;
                 midiSeqKaraokeScript.audioVocals.time = midiSeqKaraokeScript.time - midiOffsetToMusic;
+                midiSeqKaraokeScript.audioVocals2.time = midiSeqKaraokeScript.time - midiOffsetToMusic;
                 midiSeqKaraokeScript.audioSolo.time = midiSeqKaraokeScript.time - midiOffsetToMusic;
             }
             else if (midiSeqKaraokeScript.audioMusic.time + midiOffsetToMusic > midiSeqKaraokeScript.time + 0.5)
             {
                 midiSeqKaraokeScript.audioMusic.time = midiSeqKaraokeScript.time - midiOffsetToMusic;
                 midiSeqKaraokeScript.audioVocals.time = midiSeqKaraokeScript.time - midiOffsetToMusic;
+                midiSeqKaraokeScript.audioVocals2.time = midiSeqKaraokeScript.time - midiOffsetToMusic;
                 midiSeqKaraokeScript.audioSolo.time = midiSeqKaraokeScript.time - midiOffsetToMusic;
             }
             if (midiSeqKaraokeScript.audioMusic.time + midiOffsetToMusic < midiSeqKaraokeScript.time - 0.015f)
@@ -451,6 +454,7 @@ public class PlayerCollision : MonoBehaviour
     {
         yield return new WaitForSeconds(timeDelay);
         lastPlayerScale = this.transform.localScale;
+        lastPlayerPosition = transform.localPosition;
         currentLerpTime = Time.deltaTime;
         normPlayer = true;
         growPlayer = false;
@@ -464,7 +468,7 @@ public class PlayerCollision : MonoBehaviour
         // quint. easing in out - smootherstep           
         t = t * t * t * (t * (6f * t - 15f) + 10f);
         this.transform.localScale = Vector3.Lerp(new Vector3(lastPlayerScale.x, lastPlayerScale.y, lastPlayerScale.z), new Vector3(playerScale.x, playerScale.y, playerScale.z), t);
-        transform.localPosition = Vector3.Lerp(new Vector3(transform.localPosition.x, originalPosition.y - 0.4f, transform.localPosition.z), new Vector3(transform.localPosition.x, originalPosition.y, transform.localPosition.z), t);
+        transform.localPosition = Vector3.Lerp(new Vector3(transform.localPosition.x, lastPlayerPosition.y, transform.localPosition.z), new Vector3(transform.localPosition.x, originalPosition.y, transform.localPosition.z), t);
         if (this.transform.localScale == playerScale)
         {
             normPlayer = false;

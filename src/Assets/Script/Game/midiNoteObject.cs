@@ -138,7 +138,7 @@ public class midiNoteObject : MonoBehaviour
             }
 
             float t = currentLerpTime / lerpTime;
-            t = t * t * t * (t * (10f * t - 15f) + 11f);
+            t = t * t * t * (t * (6f * t - 15f) + 10f);
             skullNoteGameObject.transform.localScale = Vector3.Lerp(originalSize, new Vector3(0.2885351f, 0.2885351f, 0.2885351f), t);
             skullNoteGameObject.transform.position = Vector3.Lerp(scaleObjectToFullScreenStartPosition, new Vector3(0, 1.46f, -6.4142f), t);
         }

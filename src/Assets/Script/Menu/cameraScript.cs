@@ -26,7 +26,7 @@ public class cameraScript : MonoBehaviour {
             }
 
             float t = currentLerpTime / lerpTime;
-            t = t * t * t * (t * (10f * t - 15f) + 11f);
+            t = t * t * t * (t * (6f * t - 15f) + 10f);
             transform.position = Vector3.Lerp(startPos, new Vector3(0, 11.2f, 21f), t);
         }
         if (moveCameraToSongSelection)
@@ -38,7 +38,7 @@ public class cameraScript : MonoBehaviour {
             }
 
             float t = currentLerpTime / lerpTime;
-            t = t * t * t * (t * (10f * t - 15f) + 11f);
+            t = t * t * t * (t * (6f * t - 15f) + 10f);
             transform.position = Vector3.Lerp(startPos, new Vector3(0, -5f, 9f), t);
         }
     }

@@ -59,7 +59,7 @@ public class worldTriangleScript : MonoBehaviour {
 		// Rotate
 		transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, smooth * Time.deltaTime);
 
-		if (transform.rotation.eulerAngles.y <= targetRotation.eulerAngles.y + 50 && transform.rotation.eulerAngles.y >= targetRotation.eulerAngles.y - 50) {
+		if (Mathf.Abs (Mathf.DeltaAngle (transform.rotation.eulerAngles.y, targetRotation.eulerAngles.y)) <= 50) {
 			if (rotationComplete == false) {
 				rotationComplete = true;
 			}
