@@ -124,8 +124,8 @@ public class SceneManagerScript : MonoBehaviour {
 		
 		if (spawnCharacter) {
 			GameObject body = GameObject.FindGameObjectWithTag ("Player");
-			GameObject character_2 = (GameObject)Instantiate (characters [0], body.transform, true);
-			playerAnimator = character_2.GetComponent<Animator> ();
+			GameObject character = (GameObject)Instantiate (characters [0], body.transform, true);
+			playerAnimator = character.GetComponent<Animator> ();
 
 			GameObject trailObject = GameObject.FindGameObjectWithTag ("Trail");
 			trailRenderer = trailObject.GetComponent<LineRenderer> ();
@@ -175,7 +175,7 @@ public class SceneManagerScript : MonoBehaviour {
 			midiSeqKaraokeScript.badnoteLimiter = 5f * ((managerScript.songSelection % 3 + 1) * 3f) + 28f;
 		}
 
-		adabtLayoutToScreenSize ();
+		adaptLayoutToScreenSize ();
 
 		needleStartX = grooveNeedle.transform.localPosition.x;
 		needleStep = 0.06666667f;
@@ -184,7 +184,7 @@ public class SceneManagerScript : MonoBehaviour {
 
 	}
 
-	void adabtLayoutToScreenSize(){
+	void adaptLayoutToScreenSize(){
 		float width =  (float)Screen.width;
 		float height = (float)Screen.height;
 		boundariesX [0] = -4;
@@ -597,7 +597,7 @@ public class SceneManagerScript : MonoBehaviour {
 
 		activateSuperNoteEffect(1);
 	}
-	public void powerUpBiggerBdaNotes(){
+	public void powerUpBiggerBadNotes(){
 		//Play Music
 		AudioSource audio = gameObject.GetComponent<AudioSource> ();
 		audio.clip = audioSuperGoodNoteSound;
@@ -635,8 +635,8 @@ public class SceneManagerScript : MonoBehaviour {
 			MidiSeqKaraokeScript midiKaraokeScript = midiUnifiedKaraoke.GetComponent<MidiSeqKaraokeScript> ();
 			foreach (GameObject midiNoteGO in midiKaraokeScript.midiGameObjects) {
 				if (midiNoteGO != null) {
-					midiNoteObject middiNoteObjectScript = midiNoteGO.GetComponent<midiNoteObject> ();
-					middiNoteObjectScript.noteStopped = true;
+					midiNoteObject midiNoteObjectScript = midiNoteGO.GetComponent<midiNoteObject> ();
+					midiNoteObjectScript.noteStopped = true;
 				
 				}
 			}

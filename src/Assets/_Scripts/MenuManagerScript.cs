@@ -50,7 +50,7 @@ public class MenuManagerScript : MonoBehaviour {
     public bool debugging = false;
 
     private GameObject selectedAnimals;
-    private Vector3 olddAnimalsScale;
+    private Vector3 oldAnimalsScale;
     private Vector3 selectedAnimalsScale;
 
     public GameObject closestAnimalToCamera;
@@ -223,7 +223,7 @@ public class MenuManagerScript : MonoBehaviour {
         if (selectedAnimals != null) {
             float perc = currentLerpTime / lerpTime;
             perc = perc * perc * perc * (perc * (6f * perc - 15f) + 10f);
-            selectedAnimals.transform.localScale = Vector3.Lerp(olddAnimalsScale, selectedAnimalsScale, perc);
+            selectedAnimals.transform.localScale = Vector3.Lerp(oldAnimalsScale, selectedAnimalsScale, perc);
         }
     }
 
@@ -422,8 +422,8 @@ public class MenuManagerScript : MonoBehaviour {
     void growCanvasButtonsOverTime() {
         int crownSongCounter = 0;
         dadiMenuChar.SetActive(true);
-        Animator animControllertest = dadiMenuChar.GetComponent<Animator>();
-        animControllertest.CrossFade("character_dadi_menu_animation", 0f);
+        Animator dadiAnimator = dadiMenuChar.GetComponent<Animator>();
+        dadiAnimator.CrossFade("character_dadi_menu_animation", 0f);
         foreach (Transform menuObject in songAndMelodyCanvas.transform) {
             float perc = currentLerp2Time / lerp2Time;
             perc = perc * perc * perc * (perc * (6f * perc - 15f) + 10f);
@@ -776,7 +776,7 @@ public class MenuManagerScript : MonoBehaviour {
 
     void hideAnimalsOnPlanet(GameObject animals) {
         selectedAnimals = animals;
-        olddAnimalsScale = new Vector3(1f, 1f, 1f);
+        oldAnimalsScale = new Vector3(1f, 1f, 1f);
         selectedAnimalsScale = new Vector3(0.8f, 0.8f, 0.8f);
         showAnimalsAndButtons = false;
     }
@@ -792,7 +792,7 @@ public class MenuManagerScript : MonoBehaviour {
         if (selectedPlanet != null) {
             if (animals != null) {
                 selectedAnimals = animals;
-                olddAnimalsScale = new Vector3(0.8f, 0.8f, 0.8f);
+                oldAnimalsScale = new Vector3(0.8f, 0.8f, 0.8f);
                 selectedAnimalsScale = new Vector3(1f, 1f, 1f);
                 showAnimalsAndButtons = true;
             }
@@ -829,14 +829,14 @@ public class MenuManagerScript : MonoBehaviour {
             }
             float lowestDistance = 99999;
             int animalIndex = 0;
-            int tmpInt = 0;
+            int animalCounter = 0;
             foreach (GameObject animal in animalArray) {
                 float currDistance = Vector3.Distance(animal.transform.position, Camera.main.transform.position);
                 if (currDistance < lowestDistance) {
                     lowestDistance = currDistance;
-                    animalIndex = tmpInt;
+                    animalIndex = animalCounter;
                 }
-                tmpInt++;
+                animalCounter++;
             }
 
             // get what animal should be played now (0 = ice, 3 = jungle, 6 = volcano)

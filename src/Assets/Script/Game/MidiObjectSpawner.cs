@@ -37,11 +37,11 @@ public class MidiObjectSpawner : MonoBehaviour
         {
             return;
         }
-        var b = (GameObject)Instantiate(midiNoteObject, transform);
+        var midiObject = (GameObject)Instantiate(midiNoteObject, transform);
 
-        b.transform.position = new Vector3(Data1 *0.01f- 1, transform.position.y - 5, 0);
+        midiObject.transform.position = new Vector3(Data1 *0.01f- 1, transform.position.y - 5, 0);
 
-        Rigidbody2D body = b.GetComponent<Rigidbody2D>();
+        Rigidbody2D body = midiObject.GetComponent<Rigidbody2D>();
         body.AddForce(transform.up * 50);
     }
 }

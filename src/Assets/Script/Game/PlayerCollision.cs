@@ -191,7 +191,7 @@ public class PlayerCollision : MonoBehaviour
             }
             else if (go.name == "superGoodNotePiranjaBigBadNotes")
             {
-                sceneM.powerUpBiggerBdaNotes();
+                sceneM.powerUpBiggerBadNotes();
                 sceneM.playerAnimator.SetTrigger("good");
                 spawnSuperPlusNumberFastForward();
             }
@@ -294,13 +294,13 @@ public class PlayerCollision : MonoBehaviour
         {
 
 
-            float noteTimeinMusicBuTheirTime = Time.time - noteStartTime;
-            if (noteTimeinMusicBuTheirTime > midiOffsetToMusic)
+            float noteTravelTime = Time.time - noteStartTime;
+            if (noteTravelTime > midiOffsetToMusic)
             {
                 midiOffsetToMusic+=0.005f;
                 
             }
-            else if (midiOffsetToMusic > noteTimeinMusicBuTheirTime)
+            else if (midiOffsetToMusic > noteTravelTime)
             {
                 midiOffsetToMusic-=0.005f;
             }

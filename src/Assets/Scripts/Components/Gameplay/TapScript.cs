@@ -148,8 +148,8 @@ public class TapScript : MonoBehaviour {
 		sceneManagerScript.shieldCounter += 2;
 		// Adjust score
 		if (sceneManagerScript.currentScore < 0) {
-			int s = sceneManagerScript.currentScore;
-			sceneManagerScript.shieldCounter -= s;
+			int negative = sceneManagerScript.currentScore;
+			sceneManagerScript.shieldCounter -= negative;
 			sceneManagerScript.currentScore = 0;
 		}
 	}
