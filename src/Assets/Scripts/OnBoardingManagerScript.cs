@@ -64,9 +64,8 @@ public class OnBoardingManagerScript : MonoBehaviour
         } else if (!catchNotes)
         {
             int checkIfAllNotesDone = 0;
-            foreach (var note in midiNoteObjects)
+            foreach (var noteObject in midiNoteObjects)
             {
-                var noteObject = note;
                 if (noteObject == null)
                 {
                     checkIfAllNotesDone++;
@@ -88,9 +87,8 @@ public class OnBoardingManagerScript : MonoBehaviour
             }
         } else if (!avoidBadNotes)
         {
-            foreach (var note in badMidiNoteObjects)
+            foreach (var noteObject in badMidiNoteObjects)
             {
-                var noteObject = note;
                 if (noteObject == null)
                 {
                     avoidBadNotes = true;
@@ -117,9 +115,8 @@ public class OnBoardingManagerScript : MonoBehaviour
         } else if (!tapShields)
         {
             int checkIfAllShieldsDone = 0;
-            foreach (var note in shieldedNotes)
+            foreach (var noteObject in shieldedNotes)
             {
-                var noteObject = note;
                 if (noteObject == null)
                 {
                     checkIfAllShieldsDone++;
@@ -186,27 +183,24 @@ public class OnBoardingManagerScript : MonoBehaviour
 
     void moveNotes()
     {
-        foreach (var note in midiNoteObjects)
+        foreach (var noteObject in midiNoteObjects)
         {
-            var noteObject = note;
             noteObject.SetActive(true);
       }
     }
 
     void moveBadNotes()
     {
-        foreach (var note in badMidiNoteObjects)
+        foreach (var noteObject in badMidiNoteObjects)
         {
-            var noteObject = note;
             noteObject.SetActive(true);
         }
     }
 
     void moveShieldedNotes()
     {
-        foreach (var note in shieldedNotes)
+        foreach (var noteObject in shieldedNotes)
         {
-            var noteObject = note;
             noteObject.SetActive(true);
         }
     }

@@ -124,7 +124,7 @@ public class SceneManagerScript : MonoBehaviour {
 		
 		if (spawnCharacter) {
 			GameObject body = GameObject.FindGameObjectWithTag ("Player");
-			GameObject character = (GameObject)Instantiate (characters [0], body.transform, true);
+			GameObject character = Instantiate (characters [0], body.transform, true);
 			playerAnimator = character.GetComponent<Animator> ();
 
 			GameObject trailObject = GameObject.FindGameObjectWithTag ("Trail");
@@ -185,8 +185,8 @@ public class SceneManagerScript : MonoBehaviour {
 	}
 
 	void adaptLayoutToScreenSize(){
-		float width =  (float)Screen.width;
-		float height = (float)Screen.height;
+		float width =  Screen.width;
+		float height = Screen.height;
 		boundariesX [0] = -4;
 		boundariesX [1] = 4;
 
@@ -343,7 +343,7 @@ public class SceneManagerScript : MonoBehaviour {
 
 	void addParticleToGameObject(GameObject go){
 		midiNoteObject mnoScript = (midiNoteObject)go.GetComponent(typeof(midiNoteObject));
-		GameObject newParticleGO = (GameObject)Instantiate(NoteHitParticle, new Vector3(go.transform.position.x, go.transform.position.y,1.0f), go.transform.rotation);
+		GameObject newParticleGO = Instantiate(NoteHitParticle, new Vector3(go.transform.position.x, go.transform.position.y,1.0f), go.transform.rotation);
 
 		SpriteRenderer mnoSpriteRenderer = mnoScript.NoteSprite.GetComponent<SpriteRenderer>();
 

@@ -37,7 +37,7 @@ public class MidiObjectSpawner : MonoBehaviour
         {
             return;
         }
-        var midiObject = (GameObject)Instantiate(midiNoteObject, transform);
+        var midiObject = Instantiate(midiNoteObject, transform);
 
         midiObject.transform.position = new Vector3(Data1 *0.01f- 1, transform.position.y - 5, 0);
 

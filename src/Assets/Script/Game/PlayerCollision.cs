@@ -209,10 +209,8 @@ public class PlayerCollision : MonoBehaviour
                 {
                     GameObject bubble = Instantiate(bubbleObject, go.transform.position, go.transform.rotation);
                     bubbleCount++;
-                    int addForce = UnityEngine.Random.Range(0, 250);
-                    float f = addForce;
-                    float f2 = f - 125;
-                    bubble.GetComponent<Rigidbody2D>().AddForce(new Vector2(f2, 0));
+                    int addForce = UnityEngine.Random.Range(0, 250) - 125;
+                    bubble.GetComponent<Rigidbody2D>().AddForce(new Vector2(addForce, 0));
                     Destroy(bubble, 5f);
                 }
            

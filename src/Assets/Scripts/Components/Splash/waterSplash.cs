@@ -24,7 +24,6 @@ public class waterSplash : MonoBehaviour
     {
         if (hasRun == false)
         {
-            Vector3 charSize = transform.position;
             Instantiate(splashPart, new Vector3(player.transform.position.x, transform.position.y, player.transform.position.z), splashPart.transform.rotation);
             hasRun = true;
         }
